@@ -68,7 +68,7 @@ public static class Game
             case "touch":
                 var target = GameObject.Find(name);
                 if (!target || !ship)
-                    return $"No {name} and ship here.";
+                    return $"Nothing to {words[0]} named {name} here.";
                 if (words[0] == "hit")
                     Engine.Frame(() => target.SendMessage("OnParticleCollision", lasers[0].gameObject));
                 else
