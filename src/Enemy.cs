@@ -16,8 +16,8 @@ public class Enemy : MonoBehaviour
 
     private void Start()
     {
-        // Two hits of 10 destroy an enemy that starts at 20; any further hit before destruction
-        // still lands.
+        // Two hits of 10 destroy an enemy that starts at 20; a hit after that, before
+        // destruction takes effect, is ignored.
         currentHealth = startingHealth;
         ProcessEnemyExplosionVFXToFolder();
             }
@@ -42,6 +42,10 @@ public class Enemy : MonoBehaviour
 
     private void ProcessDamage()
     {
+        if(currentHealth <= 0)
+        {
+            return;
+        }
         currentHealth = currentHealth - ammountOfDamage;
     
         if(currentHealth <= 0)

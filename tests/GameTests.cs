@@ -64,6 +64,11 @@ public class GameTests
         Assert.Equal("1", Game.score.text);
         Game.Do("frames 60");
         Assert.Equal(0, Game.folder.transform.childCount);
+        // Both lasers hit Enemy 2 twice in one frame: one explosion, one point.
+        var enemy = GameObject.Find("Enemy 2");
+        Engine.Frame(() => { foreach (var laser in Game.lasers.Concat(Game.lasers)) enemy.SendMessage("OnParticleCollision", laser.gameObject); });
+        Assert.Equal(1, Game.folder.transform.childCount);
+        Assert.Equal("2", Game.score.text);
     }
 
     [Fact]
